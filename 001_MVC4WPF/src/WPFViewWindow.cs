@@ -118,19 +118,12 @@ namespace MVC4WPF
             this.Closing += new CancelEventHandler(this.WPFViewWindow_Closing);
         }
         /// <summary>
-        /// Subscribers see the close first; only if none cancels does the window release its
-        /// events. The released handlers include Closed, so ViewClosed is never raised after a
-        /// closing that was not cancelled.
+        /// Subscribers see the close first and may cancel it; the window keeps its events until
+        /// it has closed and raised ViewClosed.
         /// </summary>
         protected virtual void WPFViewWindow_Closing(object sender, CancelEventArgs e)
         {
             this.OnViewClosingEvent(sender, e);
-            // Releasing on a cancelled close would leave the still-open window without its events.
-            if (!e.Cancel)
-            {
-                ReleaseViewWindowResources();
-            }
-
         }
 
         protected void OnViewClosedEvent(object sender, EventArgs e)
@@ -154,6 +147,7 @@ namespace MVC4WPF
         protected virtual void WPFViewWindow_Closed(object sender, EventArgs e)
         {
             OnViewClosedEvent(sender, e);
+            ReleaseViewWindowResources();
         }
 
         protected virtual void HideView() { Hide(); }
