@@ -1,0 +1,24 @@
+CREATE TABLE Users (
+    UserName NVARCHAR(50) NOT NULL PRIMARY KEY,
+    Email NVARCHAR(100) NOT NULL,
+    Password NVARCHAR(100) NOT NULL
+);
+
+CREATE TABLE Dinners (
+    DinnerId INT IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Title NVARCHAR(50) NOT NULL,
+    EventDate DATETIME NOT NULL,
+    Description NVARCHAR(256),
+    HostedBy NVARCHAR(50) NOT NULL REFERENCES Users (UserName),
+    ContactPhone NVARCHAR(20),
+    Address NVARCHAR(50),
+    Country NVARCHAR(30),
+    Latitude FLOAT NOT NULL,
+    Longitude FLOAT NOT NULL
+);
+
+CREATE TABLE Rsvps (
+    RsvpId INT IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    DinnerId INT NOT NULL REFERENCES Dinners (DinnerId),
+    AttendeeName NVARCHAR(50) NOT NULL REFERENCES Users (UserName)
+);
