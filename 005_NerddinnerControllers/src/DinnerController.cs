@@ -16,6 +16,7 @@ using Nerddinner.Contracts.Property_Bags;
 using Nerddinner.Contracts.View_Contracts;
 using Nerddinner.Views;
 using Nerddinner.Models;
+using Dinner = Nerddinner.CommonDataModel.Dinner;
 
 namespace Nerddinner.Controllers
 {
@@ -299,8 +300,7 @@ namespace Nerddinner.Controllers
 		}
 
 		/// <summary>
-		/// Unsubscribes what SubscribeToModelContractEvents attached. GetMyDinnersAsyncComplete is
-		/// subscribed but has no removal in this list.
+		/// Unsubscribes what SubscribeToModelContractEvents attached.
 		/// </summary>
 		private void ReleaseModelEventHandlers()
 		{
@@ -316,6 +316,7 @@ namespace Nerddinner.Controllers
 				ModelContract.GetHostedDinnersAsyncComplete -= ModelContract_GetHostedDinnersAsyncCompleteHandler;
 				ModelContract.GetNearbyDinnersAsyncComplete -= ModelContract_GetNearbyDinnersAsyncCompleteHandler;
 				ModelContract.RsvpToDinnerAsyncComplete -= ModelContract_RsvpToDinnerAsyncCompleteHandler;
+				ModelContract.GetMyDinnersAsyncComplete -= ModelContract_GetMyDinnersAsyncCompleteHandler;
 			}
 		}
 

@@ -14,6 +14,7 @@ using System.Windows;
 using Nerddinner.CommonDataModel;
 using Nerddinner.Views;
 using Nerddinner.Models;
+using User = Nerddinner.CommonDataModel.User;
 
 namespace Nerddinner.Controllers
 {

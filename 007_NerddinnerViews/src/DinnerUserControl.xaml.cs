@@ -67,6 +67,11 @@ namespace Nerddinner.Views
         }
 
 
+        private void SearchButton_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseEventSearch(this, EventArgs.Empty);
+        }
+
         private void RSVPButton_Click(object sender, RoutedEventArgs e)
         {
 
