@@ -47,22 +47,22 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
 
                         switch (contractDialog.ViewPropertyBag.ContractType)
                         {
-                            case MVCItemType.View:
-                            case MVCItemType.PartialView:
-                            case MVCItemType.ShellView:
+                            case MVCItemType.ViewWindowContract:
+                            case MVCItemType.ViewPageContract:
+                            case MVCItemType.ViewUserControlContract:
                                 propertyBagInterface = "IViewPropertyBag";
                                 break;
-                            case MVCItemType.Controller:
-                            case MVCItemType.EmptyController:
-                            case MVCItemType.ControllerWithReadWriteActions:
+                            case MVCItemType.WindowControllerContract:
+                            case MVCItemType.PageControllerContract:
+                            case MVCItemType.UserControlControllerContract:
                                 propertyBagInterface = "IControllerPropertyBag";
                                 break;
-                            case MVCItemType.Model:
+                            case MVCItemType.ModelContract:
                                 propertyBagInterface = "IModelPropertyBag";
                                 break;
                         }
 
-                        // For example a View with bag My.Bags.MainBag gives ",
+                        // For example a view contract with bag My.Bags.MainBag gives ",
                         // IViewPropertyBag<My.Bags.MainBag>"; the leading comma appends it to an
                         // existing base list. An item type outside the switch leaves the interface
                         // name empty.

@@ -20,20 +20,20 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
 	{
         /// <summary>
         /// Maps the item kind to the controller interface used to filter contracts; any kind other
-        /// than Window, Page or UserControl throws.
+        /// than WindowController, PageController or UserControlController throws.
         /// </summary>
         private Type LoadControllerContractType(MVCItemType viewType)
         {
             Type type = null;
             switch (viewType)
             {
-                case MVCItemType.Window: // If we are creating a window, only list IWPFControllerWindow contracts.
+                case MVCItemType.WindowController: // If we are creating a window, only list IWPFControllerWindow contracts.
                     type = typeof(IWPFControllerWindow);
                     break;
-                case MVCItemType.Page: // If we are creating a page, only list IWPFControllerPage contracts.
+                case MVCItemType.PageController: // If we are creating a page, only list IWPFControllerPage contracts.
                     type = typeof(IWPFControllerPage);
                     break;
-                case MVCItemType.UserControl: // If we are creating a user control, only list IWPFControllerUserControl contracts.
+                case MVCItemType.UserControlController: // If we are creating a user control, only list IWPFControllerUserControl contracts.
                     type = typeof(IWPFControllerUserControl);
                     break;
                 default:
@@ -51,13 +51,13 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
             Type type = null;
             switch (viewType)
             {
-                case MVCItemType.Window: // If we are creating a window, only list IWPFViewWindow contracts.
+                case MVCItemType.WindowController: // If we are creating a window, only list IWPFViewWindow contracts.
                     type = typeof(IWPFViewWindow);
                     break;
-                case MVCItemType.Page:  // If we are creating a page, only list IWPFViewPage contracts.
+                case MVCItemType.PageController:  // If we are creating a page, only list IWPFViewPage contracts.
                     type = typeof(IWPFViewPage);
                     break;
-                case MVCItemType.UserControl:  // If we are creating a user control, only list IWPFViewUserControl contracts.
+                case MVCItemType.UserControlController:  // If we are creating a user control, only list IWPFViewUserControl contracts.
                     type = typeof(IWPFViewUserControl);
                     break;
                 default:

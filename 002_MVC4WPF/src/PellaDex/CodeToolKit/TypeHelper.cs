@@ -160,9 +160,8 @@ namespace PellaDex.CodeToolKit
                     methodAccess, returnType,
                     FormatMethodName(methodData, surpressSystemNamespace, methodName), CreateMethodParameters(methodData, surpressSystemNamespace));
 
-            // The C# compiler marks ordinary methods hidebysig, so most non-abstract, non-final
-            // methods stop here and never reach the virtual or plain forms.
-            if (methodData.IsHideBySig)
+            // A method whose base definition lies in another type overrides it.
+            if (methodData.GetBaseDefinition().DeclaringType != methodData.DeclaringType)
                 return string.Format("{0} override {1} {2}( {3} )",
                     methodAccess, returnType,
                     FormatMethodName(methodData, surpressSystemNamespace, methodName), CreateMethodParameters(methodData, surpressSystemNamespace));
@@ -190,7 +189,7 @@ namespace PellaDex.CodeToolKit
                 return string.Empty;
 
 
-            // Passes isMethodFromInterface as false, so the hidebysig branch still applies.
+            // Passes isMethodFromInterface as false, so the override branch still applies.
             return GenerateMethodSignatureCSharp(methodData, surpressSystemNamespace, ignoreAbstractDefinition, false, methodData.Name);
         }
 
@@ -228,7 +227,7 @@ namespace PellaDex.CodeToolKit
 
             // isMethodFromInterface skips this branch so interface members are not written as
             // "override".
-            if (methodData.IsHideBySig && !isMethodFromInterface)
+            if (methodData.GetBaseDefinition().DeclaringType != methodData.DeclaringType && !isMethodFromInterface)
                 return string.Format("{0} override {1} {2}( {3} )",
                     methodAccess, returnType,
                     FormatMethodName(methodData, surpressSystemNamespace, methodName), CreateMethodParameters(methodData, surpressSystemNamespace));
@@ -493,7 +492,8 @@ namespace PellaDex.CodeToolKit
 
                 // A closed EventHandler<T> has Name "EventHandler`1", which matches
                 // typeof(EventHandler<>).
-                if (!SystemAliasTypes.Any(x => x.Name.Equals(typeData.Name)))
+                // A by-ref type's name ends in "&" ("String&"), which is left out of the comparison.
+                if (!SystemAliasTypes.Any(x => x.Name.Equals(typeData.Name.TrimEnd('&'))))
                     makeTypeNameFriendly = false;
             }
 

@@ -34,17 +34,40 @@ namespace MVC4WPF.Automation.Data
 
         private static List<PropertyBagDefinition> GetCompiledPropertyBags(IVsSolution solution, DynamicTypeService loadedTypes, Project sourceProject)
         {
+            //Get the list of all property bag implementations
+            List<Type> classes = GetCompiledTypes(solution, loadedTypes, sourceProject, typeof(PropertyBagBase));
+
+            // Drops the base class by its short name only, so any other class named
+            // PropertyBagBase is excluded too.
+            var bags = from d in classes
+                       where d.Name != "PropertyBagBase"
+                       select new PropertyBagDefinition
+                       {
+                           Name = d.Name,
+                           Namespace = d.Namespace,
+                           FullName = d.FullName
+                       };
+
+            return bags.ToList();
+        }
+
+        /// <summary>
+        /// The compiled types of the project that derive from baseType; none when the solution
+        /// can't resolve the project.
+        /// </summary>
+        internal static List<Type> GetCompiledTypes(IVsSolution solution, DynamicTypeService loadedTypes, Project sourceProject, Type baseType)
+        {
             IVsHierarchy projectHierarchy = null;
 
             try
             {
-                // If this call throws, no compiled bags are returned. A null hierarchy also gives
+                // If this call throws, no compiled types are returned. A null hierarchy also gives
                 // an empty list.
                 solution.GetProjectOfUniqueName(sourceProject.UniqueName, out projectHierarchy);
             }
             catch (Exception)
             {
-                return new List<PropertyBagDefinition>();
+                return new List<Type>();
             }
 
             if (projectHierarchy != null)
@@ -52,25 +75,10 @@ namespace MVC4WPF.Automation.Data
                 //Get the Type Discovery Service from the project that is currently being worked on
                 var typeDiscoveryService = loadedTypes.GetTypeDiscoveryService(projectHierarchy);
 
-
-                //Get the list of all property bag implementations
-                List<Type> classes = typeDiscoveryService.GetTypes(typeof(PropertyBagBase), true) as List<Type>;
-
-                // Drops the base class by its short name only, so any other class named
-                // PropertyBagBase is excluded too.
-                var bags = from d in classes
-                           where d.Name != "PropertyBagBase"
-                           select new PropertyBagDefinition
-                           {
-                               Name = d.Name,
-                               Namespace = d.Namespace,
-                               FullName = d.FullName
-                           };
-
-                return bags.ToList();
+                return typeDiscoveryService.GetTypes(baseType, true).Cast<Type>().ToList();
             }
 
-            return new List<PropertyBagDefinition>();
+            return new List<Type>();
         }
 
         private static List<PropertyBagDefinition> GetCodePropertyBags(Project sourceProject)

@@ -16,7 +16,7 @@ namespace PellaDex.CodeToolKit.VisualStudio.Linq
         // Public Methods (3) 
 
         /// <exception cref="System.ArgumentNullException"><paramref name="source"/> is null.</exception>
-        public static IEnumerable<TElement> GetProjectItems<TElement>(EnvDTE.ProjectItems source)
+        public static IEnumerable<TElement> GetProjectItems<TElement>(this EnvDTE.ProjectItems source)
         {
             // The iterator throws ArgumentNullException on a null source, here at call time rather
             // than on enumeration.
@@ -28,7 +28,7 @@ namespace PellaDex.CodeToolKit.VisualStudio.Linq
 
         /// <exception cref="System.ArgumentNullException"><paramref name="source"/> or <paramref name="predicate"/> is null.</exception>
         /// <exception cref="System.InvalidOperationException">The input sequence contains more than one element.</exception>
-        public static TElement GetElementWhere<TElement>(EnvDTE.ProjectItems source, Func<TElement, bool> predicate)
+        public static TElement GetElementWhere<TElement>(this EnvDTE.ProjectItems source, Func<TElement, bool> predicate)
         {
             // Returns default(TElement) when nothing matches, and throws if two or more items
             // anywhere in the tree match.
@@ -36,7 +36,7 @@ namespace PellaDex.CodeToolKit.VisualStudio.Linq
         }
 
         /// <exception cref="System.ArgumentNullException"><paramref name="source"/> or <paramref name="predicate"/> is null.</exception>
-        public static IEnumerable<TElement> GetElementsWhere<TElement>(EnvDTE.ProjectItems source, Func<TElement, bool> predicate)
+        public static IEnumerable<TElement> GetElementsWhere<TElement>(this EnvDTE.ProjectItems source, Func<TElement, bool> predicate)
         {
             // Filtering is deferred; the tree is walked again each time the result is enumerated.
             return GetProjectItems<TElement>(source).Where<TElement>(predicate).Select<TElement, TElement>(P => P);

@@ -1,0 +1,11 @@
+using MVC4WPF.Automation.Dialog;
+
+namespace MVC4WPF.Automation.VisualStudio.Dialog
+{
+    /// <summary>
+    /// Interface representing the dialog that allows for the selection of the controller's contracts
+    /// </summary>
+    public interface IControllerDialog : IDialogBase, IViewPropertyBag<ControllerDialogPropertyBag>
+    {
+    }
+}
