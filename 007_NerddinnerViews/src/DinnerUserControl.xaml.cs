@@ -54,7 +54,8 @@ namespace Nerddinner.Views
             {
                 Title = "New dinner",
                 EventDate = DateTime.Now.AddDays(7),
-                HostedBy = ViewPropertyBag.CurrentUser.UserName
+                HostedBy = ViewPropertyBag.CurrentUser.UserName,
+                Rsvps = new System.Collections.ObjectModel.ObservableCollection<Rsvp>()
             };
 
             // The new dinner goes into HostedDinners so SetButtonVisibilities treats it as hosted;

@@ -1,6 +1,7 @@
 // Stand-in: a plain copy of the shape of Visual Studio's template wizard interface
-// (Microsoft.VisualStudio.TemplateWizardInterface), which is not served by NuGet. Visual Studio
-// itself hands in the real one when it runs a wizard; only IWizard and WizardRunKind are here.
+// (Microsoft.VisualStudio.TemplateWizardInterface), which is not served by NuGet; only IWizard
+// and WizardRunKind are here. Wizards for Visual Studio are built against its own assembly instead
+// (the property TemplateWizardInterface of MVC4WPF.Automation's project).
 using System.Collections.Generic;
 
 namespace Microsoft.VisualStudio.TemplateWizard
