@@ -61,7 +61,7 @@ namespace Tests
         }
 
         [Fact]
-        public void EditEmailThenForgotPasswordResetsItToTheEmailsHash()
+        public void EditEmailThenForgotPasswordResetsItToTheEmailsHashAndRefusesAnUnknownName()
         {
             var model = new AccountModel();
             string name = Unique("bob");
@@ -73,6 +73,8 @@ namespace Tests
 
             Assert.Null(model.Login(name, "secret".ToSha1Hash()));
             Assert.Equal("bob@elsewhere.org", model.Login(name, "bob@elsewhere.org".ToSha1Hash()).Email);
+            var unknown = Assert.Throws<Exception>(() => model.ForgotPassword(Unique("nobody")));
+            Assert.Equal("That user name does not exist.", unknown.Message);
         }
 
         [Fact]

@@ -214,8 +214,8 @@ namespace MVC4WPF
         /// </summary>
         private object _viewClosingEventLock = new object();
         /// <summary>
-        /// Unlike the property-change events, the remove accessors below have no null check, so
-        /// removing after dispose throws on a null lock.
+        /// As with the property-change events, the remove accessors below skip a lock that
+        /// dispose has nulled.
         /// </summary>
         private CancelEventHandler _viewClosing = null;
 
@@ -230,10 +230,11 @@ namespace MVC4WPF
             }
             remove
             {
-                lock (_viewClosingEventLock)
-                {
-                    _viewClosing -= value;
-                }
+                if (_viewClosingEventLock != null)
+                    lock (_viewClosingEventLock)
+                    {
+                        _viewClosing -= value;
+                    }
             }
         }
 
@@ -255,10 +256,11 @@ namespace MVC4WPF
             }
             remove
             {
-                lock (_viewClosedEventLock)
-                {
-                    _viewClosed -= value;
-                }
+                if (_viewClosedEventLock != null)
+                    lock (_viewClosedEventLock)
+                    {
+                        _viewClosed -= value;
+                    }
             }
         }
 

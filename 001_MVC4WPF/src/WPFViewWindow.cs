@@ -45,8 +45,7 @@ namespace MVC4WPF
 
         #region IWPFViewWindow Implementation
         /// <summary>
-        /// The remove accessors here lock without a null check, so unsubscribing after
-        /// ReleaseViewWindowResources throws ArgumentNullException.
+        /// Locks are nulled by ReleaseViewWindowResources; later removes are skipped.
         /// </summary>
         private object _viewclosingEventLock = new object();
         private CancelEventHandler _viewClosing = null;
@@ -62,10 +61,11 @@ namespace MVC4WPF
             }
             remove
             {
-                lock (_viewclosingEventLock)
-                {
-                    _viewClosing -= value;
-                }
+                if (_viewclosingEventLock != null)
+                    lock (_viewclosingEventLock)
+                    {
+                        _viewClosing -= value;
+                    }
             }
         }
 
@@ -83,10 +83,11 @@ namespace MVC4WPF
             }
             remove 
             {
-                lock (_viewClosedEventLock) 
-                {
-                    _viewClosed -= value;
-                }
+                if (_viewClosedEventLock != null)
+                    lock (_viewClosedEventLock) 
+                    {
+                        _viewClosed -= value;
+                    }
             }
         }
 

@@ -125,8 +125,15 @@ namespace Nerddinner.Controllers
 
         private void ViewContract_ForgotPasswordHandler(object sender, CustomEventArgs<string> e)
         {
-            ModelContract.ForgotPassword(e.Argument);
-            base.ParentWindow.MessageBoxShow("The password of the provided user has been reset to the user's email address.","Password reset", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+            try
+            {
+                ModelContract.ForgotPassword(e.Argument);
+                base.ParentWindow.MessageBoxShow("The password of the provided user has been reset to the user's email address.","Password reset", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+            }
+            catch (Exception exception)
+            {
+                base.ParentWindow.MessageBoxShow(exception.Message);
+            }
         }
 
         private void ViewContract_DeleteUserHandler(object sender, CustomEventArgs<CommonDataModel.User> e)
@@ -235,7 +242,10 @@ namespace Nerddinner.Controllers
         #region Property Contract Release
             protected virtual void ReleasePropertyModelContract()
             {
-                ((IDisposable)_modelContract).Dispose();
+                if (_modelContract != null)
+                {
+                    ((IDisposable)_modelContract).Dispose();
+                }
             }
         #endregion Property Contract Release
         #region Events

@@ -106,6 +106,10 @@ namespace Nerddinner.Models
         {
             var dataModel = new NerddinnerDataDataContext();
             var dbu = dataModel.Users.SingleOrDefault(users => users.UserName == userName);
+            if (dbu == null)
+            {
+                throw new Exception("That user name does not exist.");
+            }
             dbu.Password = dbu.Email.ToSha1Hash();
             dataModel.SubmitChanges();
         }

@@ -101,11 +101,13 @@ namespace Nerddinner.Models
         /// </summary>
         public static string ToSha1Hash(this string toHash)
         {
-            var hash = SHA1.Create();
-            var encoder = new UnicodeEncoding();
-            var bytes = encoder.GetBytes(toHash);
-            hash.ComputeHash(bytes);
-            return Convert.ToBase64String(hash.Hash);
+            using (var hash = SHA1.Create())
+            {
+                var encoder = new UnicodeEncoding();
+                var bytes = encoder.GetBytes(toHash);
+                hash.ComputeHash(bytes);
+                return Convert.ToBase64String(hash.Hash);
+            }
         }
     }
 }

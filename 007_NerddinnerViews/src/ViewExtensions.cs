@@ -33,10 +33,12 @@ namespace Nerddinner.Views
 
         public static String ToSha1Hash(this String toHash)
         {
-            SHA1 sha1 = SHA1.Create();
-            byte[] hashData = sha1.ComputeHash(new UnicodeEncoding().GetBytes(toHash));
+            using (SHA1 sha1 = SHA1.Create())
+            {
+                byte[] hashData = sha1.ComputeHash(new UnicodeEncoding().GetBytes(toHash));
 
-            return Convert.ToBase64String(sha1.Hash);
+                return Convert.ToBase64String(sha1.Hash);
+            }
         }
     }
 }

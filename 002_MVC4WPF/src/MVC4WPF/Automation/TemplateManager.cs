@@ -15,10 +15,12 @@ namespace MVC4WPF.Automation
 
             try
             {
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(String.Format(@"Software\MVC4WPF\V{0}", version.Trim()));
-                if (key != null)
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(String.Format(@"Software\MVC4WPF\V{0}", version.Trim())))
                 {
-                    returnValue = key.GetValue("TemplatePath", null) as String;
+                    if (key != null)
+                    {
+                        returnValue = key.GetValue("TemplatePath", null) as String;
+                    }
                 }
             }
             catch (Exception)

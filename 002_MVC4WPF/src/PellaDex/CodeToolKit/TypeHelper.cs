@@ -694,9 +694,8 @@ namespace PellaDex.CodeToolKit
             if (typeInfo == null)
                 return string.Empty;
 
-            // Any name containing "Void" matches, with or without the System prefix, and becomes
-            // the keyword.
-            if (System.Text.RegularExpressions.Regex.IsMatch(typeInfo, @"(?<=System\.)Void|Void"))
+            // Only the whole name Void, with or without the System prefix, becomes the keyword.
+            if (System.Text.RegularExpressions.Regex.IsMatch(typeInfo, @"^(System\.)?Void$"))
                 return TypeHelper.CS_VOIDTYPE;
 
             return typeInfo;
