@@ -201,7 +201,7 @@ namespace MVC4WPF
             : base(viewContract)
         {
             // Subscribes in the constructor, so the contract must be non-null here or construction
-            // throws from this cast.
+            // throws here.
             SubscribeToViewContractsViewClosingEvent();
             SubscribeToEventViewClosed();
         }
@@ -290,7 +290,7 @@ namespace MVC4WPF
 
         private void SubscribeToEventViewClosed()
         {
-            ((IWPFViewWindow)ViewContract).ViewClosed += new EventHandler<EventArgs>(ViewContract_ViewClosed);
+            ViewContract.ViewClosed += new EventHandler<EventArgs>(ViewContract_ViewClosed);
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace MVC4WPF
 
         private void ReleaseViewClosedEventSubscription()
         {
-            ((IWPFViewWindow)ViewContract).ViewClosed -= new EventHandler<EventArgs>(ViewContract_ViewClosed);
+            ViewContract.ViewClosed -= new EventHandler<EventArgs>(ViewContract_ViewClosed);
         }
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace MVC4WPF
         /// </summary>
         private void SubscribeToViewContractsViewClosingEvent()
         {
-            ((IWPFViewWindow)ViewContract).ViewClosing += new CancelEventHandler(ViewContract_ViewClosing);
+            ViewContract.ViewClosing += new CancelEventHandler(ViewContract_ViewClosing);
         }
 
         /// <summary>
@@ -351,7 +351,7 @@ namespace MVC4WPF
         }
         private void ReleaseSubscriptionToViewContractsViewClosingEvent()
         {
-            ((IWPFViewWindow)ViewContract).ViewClosing -= new CancelEventHandler(ViewContract_ViewClosing);
+            ViewContract.ViewClosing -= new CancelEventHandler(ViewContract_ViewClosing);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace MVC4WPF
     /// primarily intended to be used by model classes or PropertyBag
     /// Implements the PropertyChanged and PropertyChanging event 
     /// implementations taken from INotifyPropertyChanged and INotifyPropertyChanging. 
-    /// Deriving from the UserService IPropertyBindingBase interface simplifies and 
+    /// Deriving from the IPropertyBindingBase interface simplifies and 
     /// unifies the entire Model architecture notification. Exposing (whether through inheritance or publically) simplifies the
     /// exposure and binding of properties of those objects derived from DataNotifyBase.
     /// </summary>

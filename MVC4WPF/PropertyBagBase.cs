@@ -13,9 +13,9 @@ namespace MVC4WPF
     /// handled between Model and Controller. This alleviates the need for the PropertyBag
     /// to support INotifyDataErrorInfo and IDataErrorInfo.
     /// We use standard .NET Notification Interfaces (INotifyPropertyChanging and INotifyPropertyChanged) and implement a "Controller Pattern" 
-    /// whereby the ViewModel (Controller) "monitors" or supervises the UserService and implements support for model->property binding to the View, 
+    /// whereby the ViewModel (Controller) "monitors" or supervises the Model and implements support for model->property binding to the View, 
     /// INPC (interface notify property changed), Flag (boolean) based validation 
-    /// for properties that should be read only, a pattern for dispatching commands from the View onto the UserService, an 
+    /// for properties that should be read only, a pattern for dispatching commands from the View onto the Model, an 
     /// implementation of IDisposable pattern, and a few other graces as well.
     /// To see how to those details: navigate to the WPFViewModelBase 
     /// where those details are handled.

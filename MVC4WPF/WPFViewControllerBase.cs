@@ -80,7 +80,7 @@ namespace MVC4WPF
         /// <summary>
         /// This read-only property exposes the underlying View as a FrameworkElement,
         /// the parent class to all WPF ojects. This may be useful in cases (like the 
-        /// main UserService) where generic FrameworkElement logic is needed across many 
+        /// main Controller) where generic FrameworkElement logic is needed across many 
         /// Controllers. More importantly, this property supports binding of the View and
         /// Controller parent window show dialogs.
         /// </summary>

@@ -89,7 +89,7 @@ namespace Nerddinner.Controllers
             var user=ModelContract.Login(e.UserName,e.Password);
             if(user!=null)
             {
-                ((IViewPropertyBag<AccountUserControlPropertyBag>)ViewContract).ViewPropertyBag.User=user;
+                ViewContract.ViewPropertyBag.User=user;
                 RaiseEventUserLoggedIn(this, new CustomEventArgs<CommonDataModel.User>(user));
             }
             else
@@ -114,7 +114,7 @@ namespace Nerddinner.Controllers
                                                                          Password=e.Password,
                                                                          UserName=e.UserName
                                                                      });
-                ((IViewPropertyBag<AccountUserControlPropertyBag>)ViewContract).ViewPropertyBag.User=user;
+                ViewContract.ViewPropertyBag.User=user;
                 RaiseEventUserLoggedIn(this, new CustomEventArgs<CommonDataModel.User>(user));
             }
             catch (Exception exception)
@@ -139,14 +139,14 @@ namespace Nerddinner.Controllers
         private void ViewContract_DeleteUserHandler(object sender, CustomEventArgs<CommonDataModel.User> e)
         {
             ModelContract.DeleteUser(e.Argument);
-            ((IViewPropertyBag<AccountUserControlPropertyBag>)ViewContract).ViewPropertyBag.User = null;
+            ViewContract.ViewPropertyBag.User = null;
             RaiseEventUserLoggedOut(this, new EventArgs());
 
         }
 
         private void ViewContract_LogoutHandler(object sender, EventArgs e)
         {
-            ((IViewPropertyBag<AccountUserControlPropertyBag>)ViewContract).ViewPropertyBag.User = null;
+            ViewContract.ViewPropertyBag.User = null;
             RaiseEventUserLoggedOut(this, new EventArgs());
         }
         #endregion View Contract Event Handlers

@@ -9,7 +9,7 @@ namespace Nerddinner.Models
     {
         public static global::Nerddinner.CommonDataModel.Dinner ToCommon(this Dinner dinner)
         {
-            var newUser = new global::Nerddinner.CommonDataModel.Dinner
+            var newDinner = new global::Nerddinner.CommonDataModel.Dinner
             {
                 Address = dinner.Address,
                 ContactPhone = dinner.ContactPhone,
@@ -24,19 +24,19 @@ namespace Nerddinner.Models
                 Title = dinner.Title
             };
 
-            return newUser;
+            return newDinner;
         }
 
         public static global::Nerddinner.CommonDataModel.Rsvp ToCommon(this Rsvp rsvp)
         {
-            var newUser = new global::Nerddinner.CommonDataModel.Rsvp
+            var newRsvp = new global::Nerddinner.CommonDataModel.Rsvp
             {
                 AttendeeName = rsvp.AttendeeName,
                 DinnerId = rsvp.DinnerId,
                 RsvpId = rsvp.RsvpId
             };
 
-            return newUser;
+            return newRsvp;
         }
 
         public static global::Nerddinner.CommonDataModel.User ToCommon(this User user)

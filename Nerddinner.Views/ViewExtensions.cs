@@ -35,7 +35,7 @@ namespace Nerddinner.Views
         {
             using (SHA1 sha1 = SHA1.Create())
             {
-                byte[] hashData = sha1.ComputeHash(new UnicodeEncoding().GetBytes(toHash));
+                sha1.ComputeHash(new UnicodeEncoding().GetBytes(toHash));
 
                 return Convert.ToBase64String(sha1.Hash);
             }

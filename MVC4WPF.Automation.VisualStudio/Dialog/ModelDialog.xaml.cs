@@ -30,9 +30,7 @@ namespace MVC4WPF.Automation.VisualStudio.Dialog
             // Selection handlers run before the null check, so they can fill in
             // SelectedModelContract before it is tested.
             OnSelected();
-            // The object cast keeps the test a plain reference comparison, bypassing any equality
-            // operator the contract type may define.
-            if ((object)this.ViewPropertyBag.SelectedModelContract == null)
+            if (this.ViewPropertyBag.SelectedModelContract == null)
             {
                 MessageBox.Show("Please select a model contract to continue.", "Model Contract Not Selected", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 // Returning here leaves the dialog open with no DialogResult set, so the user can

@@ -22,10 +22,10 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
         /// Maps the item kind to the controller interface used to filter contracts; any kind other
         /// than WindowController, PageController or UserControlController throws.
         /// </summary>
-        private Type LoadControllerContractType(MVCItemType viewType)
+        private Type LoadControllerContractType(MVCItemType controllerType)
         {
             Type type = null;
-            switch (viewType)
+            switch (controllerType)
             {
                 case MVCItemType.WindowController: // If we are creating a window, only list IWPFControllerWindow contracts.
                     type = typeof(IWPFControllerWindow);
@@ -46,10 +46,10 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
         /// Same mapping as above but for view interfaces; both must cover the same kinds, or the
         /// wizard throws on the second lookup.
         /// </summary>
-        private Type LoadViewContractType(MVCItemType viewType)
+        private Type LoadViewContractType(MVCItemType controllerType)
         {
             Type type = null;
-            switch (viewType)
+            switch (controllerType)
             {
                 case MVCItemType.WindowController: // If we are creating a window, only list IWPFViewWindow contracts.
                     type = typeof(IWPFViewWindow);
@@ -109,8 +109,7 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
 				}
                 // The view contract is always rendered, whether or not a controller or model
                 // contract is chosen.
-                ContractType selectedViewContract = dialog.ViewPropertyBag.SelectedViewContract;
-                ContractInformation viewInformation = ContractBuilder.BuildContract(selectedViewContract);
+                ContractInformation viewInformation = ContractBuilder.BuildContract(dialog.ViewPropertyBag.SelectedViewContract);
                 replacementsDictionary.Add(FormatDictionaryParameterName("ViewContractName"), viewInformation.FullName);
 
                 // The template path is the versioned template directory joined with a file name
@@ -146,8 +145,7 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
                 string contractName = string.Empty;
                 if (dialog.ViewPropertyBag.ControllerUsesControllerContract)
                 {
-                    ContractType selectedControllerContract = dialog.ViewPropertyBag.SelectedControllerContract;
-                    ContractInformation controllerInformation = ContractBuilder.BuildContract(selectedControllerContract);
+                    ContractInformation controllerInformation = ContractBuilder.BuildContract(dialog.ViewPropertyBag.SelectedControllerContract);
                     // The leading comma and space let the name be appended directly to an existing
                     // base list, giving for example ", Ns.IFoo"; when no contract is chosen, the
                     // empty string adds nothing.
@@ -202,8 +200,7 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
                 string controllerModelContractFullName = string.Empty;
                 if (dialog.ViewPropertyBag.ControllerUsesModelContract)
                 {
-                    ContractType selectedModelContract = dialog.ViewPropertyBag.SelectedModelContract;
-                    ContractInformation modelInformation = ContractBuilder.BuildContract(selectedModelContract);
+                    ContractInformation modelInformation = ContractBuilder.BuildContract(dialog.ViewPropertyBag.SelectedModelContract);
                     // Produces for example ", IWPFControllerModel<Ns.IModel>" for appending to the
                     // controller's base list.
                     controllerModelContractName = string.Format(", {0}<{1}>", "IWPFControllerModel", modelInformation.FullName);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using EnvDTE;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Design;
 using Microsoft.VisualStudio.Shell.Interop;
 using Mono.TextTemplating;
@@ -67,10 +68,10 @@ namespace MVC4WPF.Automation.VisualStudio.Wizards
         {
             var provider = (Microsoft.VisualStudio.OLE.Interop.IServiceProvider)project.DTE;
             Guid service = serviceType.GUID;
-            Guid unknown = new Guid("00000000-0000-0000-C000-000000000046");
+            Guid unknown = VSConstants.IID_IUnknown;
             IntPtr pointer;
 
-            if (provider.QueryService(ref service, ref unknown, out pointer) != 0 || pointer == IntPtr.Zero)
+            if (provider.QueryService(ref service, ref unknown, out pointer) != VSConstants.S_OK || pointer == IntPtr.Zero)
             {
                 return null;
             }

@@ -904,22 +904,22 @@ namespace PellaDex.CodeToolKit
                 assemblyFound = true;
             }
 
-            bool familyAndAssemblyFound = false;
+            bool familyOrAssemblyFound = false;
 
             if (info.CanRead && getMethodInfo.IsFamilyOrAssembly)
             {
                 propertyAccessLevel.Append(CS_ACCESS_FAMILY);
                 propertyAccessLevel.Append(" ");
                 propertyAccessLevel.Append(CS_ACCESS_ASSEMBLY);
-                familyAndAssemblyFound = true;
+                familyOrAssemblyFound = true;
             }
 
-            if (info.CanWrite && !familyAndAssemblyFound && setMethodInfo.IsFamilyOrAssembly)
+            if (info.CanWrite && !familyOrAssemblyFound && setMethodInfo.IsFamilyOrAssembly)
             {
                 propertyAccessLevel.Append(CS_ACCESS_FAMILY);
                 propertyAccessLevel.Append(" ");
                 propertyAccessLevel.Append(CS_ACCESS_ASSEMBLY);
-                familyAndAssemblyFound = true;
+                familyOrAssemblyFound = true;
             }
 
             return propertyAccessLevel.ToString();
@@ -1018,17 +1018,17 @@ namespace PellaDex.CodeToolKit
                 assemblyFound = true;
             }
 
-            bool familyAndAssemblyFound = false;
+            bool familyOrAssemblyFound = false;
 
             if (addMethodInfo.IsFamilyOrAssembly)
             {
                 eventAccessLevel.Append(CS_ACCESS_FAMILY);
                 eventAccessLevel.Append(" ");
                 eventAccessLevel.Append(CS_ACCESS_ASSEMBLY);
-                familyAndAssemblyFound = true;
+                familyOrAssemblyFound = true;
             }
 
-            if (!familyAndAssemblyFound && removeMethodInfo.IsFamilyOrAssembly)
+            if (!familyOrAssemblyFound && removeMethodInfo.IsFamilyOrAssembly)
             {
                 eventAccessLevel.Append(CS_ACCESS_FAMILY);
                 eventAccessLevel.Append(" ");

@@ -27,7 +27,7 @@ namespace MVC4WPF.Automation.Data
             var codeBags = GetCodePropertyBags(sourceProject);
 
             //Merge the two lists, preferring the compiled bags over the source defined ones
-            List<PropertyBagDefinition> returnBags = compiledBags.Union(codeBags.Where(code => !(from PropertyBagDefinition compiled in compiledBags select compiled.FullName).Contains(code.FullName))).ToList();
+            List<PropertyBagDefinition> returnBags = compiledBags.Union(codeBags.Where(code => !(from compiled in compiledBags select compiled.FullName).Contains(code.FullName))).ToList();
 
             return returnBags;
         }
@@ -91,7 +91,7 @@ namespace MVC4WPF.Automation.Data
             var items = sourceProject.ProjectItems;
 
             //Filter the project items to only get physical files
-            var csharpFiles = items.GetElementsWhere<ProjectItem>(P => P.Kind == "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}");
+            var csharpFiles = items.GetElementsWhere<ProjectItem>(P => P.Kind == ProjectItemTypes.PhysicalFile);
 
             var bags = new List<PropertyBagDefinition>();
 
